@@ -34,9 +34,11 @@ namespace UnityEngine
         /// <summary>Takes an object tree out of the scene, to be kept for Instantiate or Resources.Load.</summary>
         public static GameObject Prefab(GameObject go)
         {
-            go.inScene = false;
-            objects.Remove(go);
-            foreach (Transform child in go.transform.children) Prefab(child.gameObject);
+            foreach (GameObject part in Tree(go))
+            {
+                part.inScene = false;
+                objects.Remove(part);
+            }
             return go;
         }
 
@@ -50,30 +52,27 @@ namespace UnityEngine
         internal static void Awake(GameObject root)
         {
             foreach (GameObject go in Tree(root).ToList())
-                if (go.activeInHierarchy)
-                    foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Send(b, "Awake");
+                if (go.activeInHierarchy) SendAll(go, "Awake");
         }
 
         static IEnumerable<GameObject> Tree(GameObject go) =>
             new[] { go }.Concat(go.transform.children.SelectMany(c => Tree(c.gameObject)));
 
-        public static IEnumerable<T> FindAll<T>() where T : class =>
+        public static List<T> FindAll<T>() where T : class =>
             objects.Where(go => go.activeInHierarchy && !go.destroyed).SelectMany(go => go.components.OfType<T>()).ToList();
-
-        static List<MonoBehaviour> Behaviours() => FindAll<MonoBehaviour>().ToList();
 
         /// <summary>One frame in Unity's order.</summary>
         public static void RunFrame()
         {
             frameCount++;
             Contacts();
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in FindAll<MonoBehaviour>())
                 if (!b.started && Active(b)) { b.started = true; Send(b, "Start"); }
             Each("Update");
             RunCoroutines(false);
             Each("LateUpdate");
             Camera cam = Camera.main;
-            if (cam) foreach (MonoBehaviour b in cam.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(b, "OnPreCull");
+            if (cam) SendAll(cam.gameObject, "OnPreCull");
             RunCoroutines(true);
             foreach (Object o in destroys.ToList())
                 foreach (GameObject go in Tree(o as GameObject ?? ((Component)o).gameObject))
@@ -91,7 +90,7 @@ namespace UnityEngine
 
         static void Each(string message)
         {
-            foreach (MonoBehaviour b in Behaviours())
+            foreach (MonoBehaviour b in FindAll<MonoBehaviour>())
                 if (Active(b)) Send(b, message);
         }
 
@@ -102,6 +101,11 @@ namespace UnityEngine
             if (!methods.TryGetValue((b.GetType(), message), out MethodInfo m))
                 methods[(b.GetType(), message)] = m = b.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             m?.Invoke(b, args);
+        }
+
+        static void SendAll(GameObject go, string message, params object[] args)
+        {
+            foreach (MonoBehaviour b in go.components.OfType<MonoBehaviour>().ToList()) Send(b, message, args);
         }
 
         internal static void Resume(Coroutine c)
@@ -125,12 +129,13 @@ namespace UnityEngine
         /// <summary>Colliders meet while their bounds overlap, unless they are parts of one tree or of layers kept apart.</summary>
         static void Contacts()
         {
-            List<Collider2D> colliders = FindAll<Collider2D>().ToList();
+            List<Collider2D> colliders = FindAll<Collider2D>();
             var bounds = colliders.Select(c => c.bounds).ToList();
+            var roots = colliders.Select(Root).ToList();
             var now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
                 for (int j = i + 1; j < colliders.Count; j++)
-                    if (bounds[i].Overlaps(bounds[j]) && Root(colliders[i]) != Root(colliders[j])
+                    if (bounds[i].Overlaps(bounds[j]) && roots[i] != roots[j]
                         && !Physics2D.ignored.Contains((colliders[i].gameObject.layer, colliders[j].gameObject.layer)))
                         now.Add((colliders[i], colliders[j]));
             foreach (var pair in now.Where(p => !contacts.Contains(p)).ToList()) Message(pair, "OnTriggerEnter2D");
@@ -149,8 +154,7 @@ namespace UnityEngine
         static void Message((Collider2D a, Collider2D b) pair, string message)
         {
             foreach (var (self, other) in new[] { (pair.a, pair.b), (pair.b, pair.a) })
-                if (Active(self))
-                    foreach (MonoBehaviour b in self.gameObject.components.OfType<MonoBehaviour>().ToList()) Send(b, message, other);
+                if (Active(self)) SendAll(self.gameObject, message, other);
         }
     }
 
