@@ -18,13 +18,13 @@ public class CloudLayer : MonoBehaviour {
 		// back to avoid skipping the next entry.
 		for (int i = 0; i < clouds.Count; i++) {
 			if(clouds[i]){
-				if(Camera.main.WorldToViewportPoint(clouds[i].transform.position).x < (float)-2.0f){ // если облако уже за экраном, то мы его удаляем
+				if(Camera.main.WorldToViewportPoint(clouds[i].transform.position).x < -2.0f){ // если облако уже за экраном, то мы его удаляем
 					Destroy(clouds[i].gameObject);
 				}else{
 					Vector3 pos = clouds[i].transform.position;
 					// Each layer's speed is scaled by the game speed and frame time, so layers
 					// with different speeds drift in parallax.
-					pos.x += (float)speed * GameControll.instance.GetSpeed() * Time.deltaTime;
+					pos.x += speed * GameControll.instance.GetSpeed() * Time.deltaTime;
 					clouds[i].transform.position = pos;
 				}
 			}else{
@@ -42,7 +42,7 @@ public class CloudLayer : MonoBehaviour {
 			// checks again next frame.
 			while (create) {
 				if(last != null){
-					if(Camera.main.WorldToViewportPoint(last.position).x > (float)2.0f){
+					if(Camera.main.WorldToViewportPoint(last.position).x > 2.0f){
 						create = false;
 					}
 				}
@@ -51,7 +51,7 @@ public class CloudLayer : MonoBehaviour {
 					// 0.5 to 1 viewport widths right of the last.
 					float x = -1;
 					if(last != null){
-						x = Camera.main.WorldToViewportPoint(last.position).x + (float)Random.Range(0.5f, 1);
+						x = Camera.main.WorldToViewportPoint(last.position).x + Random.Range(0.5f, 1);
 					}
 
 					Vector3 pos = Camera.main.ViewportToWorldPoint(new Vector3(x, y, 0));

@@ -75,7 +75,7 @@ public class PauseMenuControll : MonoBehaviour {
             temp_color.a = Mathf.Clamp01(alpha_current_state * 2) * 230f / 255f;
             back.GetComponent<RawImage>().color = temp_color;
 
-            float aspect = (float)Screen.width / (float)Screen.height;
+            float aspect = (float)Screen.width / Screen.height;
             float min_aspect = 16f / 9f;
 
             // 900 units pushes the panel off screen at 16:9 or wider. Narrower screens scale it

@@ -90,7 +90,7 @@ public class PlayerControll : MonoBehaviour {
 		// only awarded when it ends.
 		if (isKick){
 			kick_time+=Time.deltaTime;
-			if (kick_time>(float)3f/GameControll.instance.GetSpeed()){
+			if (kick_time>3f/GameControll.instance.GetSpeed()){
 				kick_time=0f;
 				// Five or more kills in one kick reach this branch but match none of the cases, so
 				// they give no bonus text.
@@ -285,7 +285,7 @@ public class PlayerControll : MonoBehaviour {
 
 	void CreateText(int add, string add_text, Vector3 pos){
 		GameControll.instance.score_addition += add;
-		GameObject text_ = (GameObject)Instantiate (game_text_prefab);
+		GameObject text_ = Instantiate (game_text_prefab);
 		text_.transform.SetParent (game_texts_parent.transform,true);
 		text_.transform.localScale = Vector3.one / 2f;
 		text_.transform.eulerAngles = new Vector3(0, 0, Random.Range(-45f, 45f));

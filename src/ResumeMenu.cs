@@ -57,7 +57,7 @@ public class ResumeMenu : MonoBehaviour {
 		if (time_current_state != 3) {
 			time_text.text = "" + (3 - (int)time_current_state);
 			// Each digit grows from scale 1 toward 2 within its whole-number step.
-			time_text.transform.localScale = Vector3.one * (1f+(time_current_state-(float)((int)time_current_state)));
+			time_text.transform.localScale = Vector3.one * (1f+(time_current_state-(int)time_current_state));
 		} else {
 			GameControll.instance.ResumeMenuFinished ();
 		}
