@@ -58,14 +58,14 @@ public class PlayerAnimation : MonoBehaviour {
         // Limbs may have different frame counts. Here the body has 10 frames and the arms 12, so
         // each wraps on its own length for the same time value.
         body_angle.Add(new List<float>() { -7.5f, -6, -4.5f, -3, -1.5f, 0, -1.5f, -3, -4.5f, -6 });
-        upper_arm_right_angle.Add(new System.Collections.Generic.List<float>() { 25, 0, -15, -25, -65, -80, -80, -70, -50, -10, 10, 15 });
-        lower_arm_right_angle.Add(new System.Collections.Generic.List<float>() { 135, 105, 60, 10, 5, 0, 0, 5, 45, 80, 105, 135 });
-        upper_arm_left_angle.Add(new System.Collections.Generic.List<float>() { -80, -70, -50, -10, 10, 15, 25, 0, -15, -25, -65, -80 });
-        lower_arm_left_angle.Add(new System.Collections.Generic.List<float>() { 0, 5, 45, 80, 105, 135, 135, 105, 60, 10, 5, 0 });
-        upper_leg_right_angle.Add(new System.Collections.Generic.List<float>() { -10, -5, 10, 20, 50, 50, 45, 35, 25, 10, -15, -20 });
-        lower_leg_right_angle.Add(new System.Collections.Generic.List<float>() { -65, -90, -105, -95, -80, -10, 5, 15, 0, -5, -10, -45 });
-        upper_leg_left_angle.Add(new System.Collections.Generic.List<float>() { 45, 35, 25, 10, -15, -20, -10, -5, 10, 20, 50, 50 });
-        lower_leg_left_angle.Add(new System.Collections.Generic.List<float>() { 5, 15, 0, -5, -10, -45, -65, -90, -105, -95, -80, -10 });
+        upper_arm_right_angle.Add(new List<float>() { 25, 0, -15, -25, -65, -80, -80, -70, -50, -10, 10, 15 });
+        lower_arm_right_angle.Add(new List<float>() { 135, 105, 60, 10, 5, 0, 0, 5, 45, 80, 105, 135 });
+        upper_arm_left_angle.Add(new List<float>() { -80, -70, -50, -10, 10, 15, 25, 0, -15, -25, -65, -80 });
+        lower_arm_left_angle.Add(new List<float>() { 0, 5, 45, 80, 105, 135, 135, 105, 60, 10, 5, 0 });
+        upper_leg_right_angle.Add(new List<float>() { -10, -5, 10, 20, 50, 50, 45, 35, 25, 10, -15, -20 });
+        lower_leg_right_angle.Add(new List<float>() { -65, -90, -105, -95, -80, -10, 5, 15, 0, -5, -10, -45 });
+        upper_leg_left_angle.Add(new List<float>() { 45, 35, 25, 10, -15, -20, -10, -5, 10, 20, 50, 50 });
+        lower_leg_left_angle.Add(new List<float>() { 5, 15, 0, -5, -10, -45, -65, -90, -105, -95, -80, -10 });
 
         animation_name.Add("ZombieRun");
         body_angle.Add(new List<float>() { -10 });
