@@ -35,6 +35,6 @@ public class PointerControll : MonoBehaviour {
 			}
 		}
 		transform.localScale = Vector3.one * Mathf.Lerp (min_scale, max_scale, current);
-		GetComponent<SpriteRenderer> ().color = new Color (Mathf.Lerp (min_color, max_color, current), 0f, 0f, 1f);;
+		GetComponent<SpriteRenderer> ().color = new Color (Mathf.Lerp (min_color, max_color, current), 0f, 0f, 1f);
 	}
 }
