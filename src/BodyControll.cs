@@ -105,9 +105,9 @@ public class BodyControll : MonoBehaviour
         // Rotations are set in world space, so a part never inherits its parent's rotation.
         // Positions are local.
         body.eulerAngles = new Vector3(0, 0, body_angle);
-        body.localPosition = new Vector3(0, 0, 0);
+        body.localPosition = Vector3.zero;
 
-        head.eulerAngles = new Vector3(0, 0, 0);
+        head.eulerAngles = Vector3.zero;
         // The head sits 0.2 + 3 * scale along the body's up axis. With body_angle 0 and scale 0.1
         // that gives (0, 0.5).
         head.localPosition = new Vector3(-(0.2f + (3f * head.localScale.x)) * Mathf.Sin(body_angle / 180f * Mathf.PI), (0.2f + (3f * head.localScale.x)) * Mathf.Cos(body_angle / 180f * Mathf.PI), 0);

@@ -96,13 +96,13 @@ public class PlayerControll : MonoBehaviour {
 				// they give no bonus text.
 				if (kill_with_one_kick_count>1){
 					if (kill_with_one_kick_count==2){
-						CreateText(0,"DOUBLE KILL",new Vector3(0f,1f,0f));
+						CreateText(0,"DOUBLE KILL",Vector3.up);
 						GameControll.instance.multi_kills++;
 					} else if (kill_with_one_kick_count==3){
 						CreateText(0,"TRIPLE KILL",Vector3.zero);
 						GameControll.instance.multi_kills++;
 					} else if (kill_with_one_kick_count==4){
-						CreateText(0,"QUADRUPLE KILL",new Vector3(0f,1f,0f));
+						CreateText(0,"QUADRUPLE KILL",Vector3.up);
 						GameControll.instance.multi_kills++;
 					}
 				}
@@ -130,7 +130,7 @@ public class PlayerControll : MonoBehaviour {
 				// on the rope, with no text.
 				if (kill_with_one_kick_count==0){
 					if (isRope){
-						CreateText(0,"ROPE KICK",new Vector3(0f,1f,0f));
+						CreateText(0,"ROPE KICK",Vector3.up);
 						CreateText(100,"+100",Vector3.zero);
 						GameControll.instance.rope_kills++;
 					} else {
